@@ -1,0 +1,22 @@
+using UnityEngine;
+#region Required Directives
+using UnityEngine.UI;
+#endregion
+#region Heathen OnScreenKeyboard Required Directives
+using HeathenEngineering.OSK.v2;
+using HeathenEngineering.OSK.v2.Demo;
+using UnityEngine.EventSystems;
+#endregion
+public class PanelError : MonoBehaviour {
+	public Text label;
+	/// <summary>
+	/// Goes back to the first canvas through the object tagged GestionPantallas, then removes this
+	/// error panel.
+	/// </summary>
+	public void IrInicio()
+	{
+		GameObject obj3d = (GameObject)GameObject.FindWithTag("GestionPantallas");
+		obj3d.GetComponent<CambiaCanvas>().PrimerCanvas();
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+[RequireComponent(typeof(Animation))]
+public class TestAnimaciones : MonoBehaviour {
+	public AnimationClip[] clips;
+
+	private Animation ani;
+	private int current;
+	// Use this for initialization
+	void Start () {
+		current = 0;
+		ani = GetComponent<Animation>();
+		int i = 0;
+		foreach (AnimationClip clip in clips) {
+			// Appending the list index keeps names unique when the same clip appears twice.
+			ani.AddClip(clip,clip.ToString()+i);
+			SetEndEvent(ani.GetClip(clip.ToString()+i));
+			i++;
+		}
+		ani.CrossFade (clips[current].ToString()+current);
+	}
+
+	void SetEndEvent (AnimationClip clip)
+	{
+		AnimationEvent e = new AnimationEvent();
+		e.functionName = "Fin";
+		// Fin fires at 80% of length, e.g. 0.8 s into a 1 s clip.
+		e.time = clip.length*0.8f;
+		clip.AddEvent(e);
+	}
+
+	public void Fin(){
+		print ("Fin ani" + current);
+		ani.Stop();
+		current++;
+		if (current < ani.GetClipCount()) {
+			ani.CrossFade (clips[current].ToString()+current);
+		}
+	}
+}
