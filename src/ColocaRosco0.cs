@@ -97,9 +97,9 @@ public class ColocaRosco0 : MonoBehaviour
     public void BorraElementos()
     {
         // Child 0 is kept; only later children are destroyed.
-        for (int i = transform.childCount - 1; i > 0; i--)
+        for (int i = contenedor.childCount - 1; i > 0; i--)
         {
-            Destroy(transform.GetChild(i).gameObject);
+            Destroy(contenedor.GetChild(i).gameObject);
         }
         pantallaCam.SetActive(false);
     }

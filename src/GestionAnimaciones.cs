@@ -22,12 +22,13 @@ public class GestionAnimaciones : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Waits until FinAni marks this index; endedAni is never cleared, so relaunching an index
-	/// returns straight after Ini.
+	/// Waits until FinAni marks this index; the mark is cleared before each launch, so every
+	/// launch waits for its clip to end.
 	/// </summary>
 	public IEnumerator LanzaAni(int i){
 		
 		currentAni = i;
+		endedAni[i] = false;
 		animaciones[i].go.currentClip = animaciones[i].clip;
 		animaciones[i].go.Ini(i);
 

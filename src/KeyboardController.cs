@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 #region For requires Directives
 using HeathenEngineering.OSK.v2;
-using HeathenEngineering.OSK.v2.Demo;
 using UnityEngine.EventSystems;
 #endregion
 /// <summary>

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 #endregion
 #region Heathen OnScreenKeyboard Required Directives
 using HeathenEngineering.OSK.v2;
-using HeathenEngineering.OSK.v2.Demo;
 using UnityEngine.EventSystems;
 #endregion
 public class PanelError : MonoBehaviour {

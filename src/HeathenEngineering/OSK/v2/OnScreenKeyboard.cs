@@ -32,4 +32,24 @@ namespace HeathenEngineering.OSK.v2
     /// Handlers receive the keyboard that raised the event as sender, with its details in e.
     /// </summary>
     public delegate void KeyboardEventHandler(OnScreenKeyboard sender, OnScreenKeyboardArguments e);
+
+    /// <summary>
+    /// The keyboard that its keys report to: it keeps the case that a Shift key toggles, the key last
+    /// pressed, and raises KeyPressed for every key.
+    /// </summary>
+    public class OnScreenKeyboard : MonoBehaviour
+    {
+        public OnScreenKeyboardKey ActiveKey;
+        public bool IsLowerCase = true;
+        public event KeyboardEventHandler KeyPressed;
+
+        public void ActivateKey(OnScreenKeyboardKey key)
+        {
+            ActiveKey = key;
+            if (key.type == KeyClass.Shift)
+                IsLowerCase = !IsLowerCase;
+            if (KeyPressed != null)
+                KeyPressed(this, new OnScreenKeyboardArguments(key));
+        }
+    }
 }
