@@ -74,7 +74,7 @@ public static class Escena {
 
 		Transform prefabs = Nuevo("Prefabs", null).transform;
 		prefabs.gameObject.SetActive(false);
-		GameObject letra = colocaRosco.clon = Nuevo("Letra", prefabs.transform);
+		GameObject letra = colocaRosco.clon = Nuevo("Letra", prefabs);
 		letra.AddComponent<Image>();
 		letra.AddComponent<Coloca1Sprite>().texto = Texto("Texto", letra.transform, "");
 		PanelError panelError = Nuevo("PanelError", prefabs).AddComponent<PanelError>();

@@ -65,7 +65,7 @@ public class ComponentesTests : Prueba {
 		g.AddComponent<testWebCam>().debugText = debug;
 		g.SetActive(true);
 		var textura = (WebCamTexture)g.GetComponent<Renderer>().material.mainTexture;
-		Assert.Equal("Primera", textura.deviceName);
+		Assert.Equal(1, Veces("WebCamTexture.Play: Primera"));
 		Assert.Same(textura, g.GetComponent<GUITexture>().texture);
 		Assert.Equal(new Rect(0, 0, 1280, 1024), g.GetComponent<GUITexture>().pixelInset);
 		Assert.Contains("Device:Segunda | IS FRONT FACING:True", debug.text);
@@ -78,7 +78,8 @@ public class ComponentesTests : Prueba {
 		sprite.rott = new Vector3(0, 0, 90);
 		sprite.scall = new Vector3(2, 1, 1);
 		Pasos(Paso);
-		Assert.Equal("Segunda", ((WebCamTexture)sprite.canvas.material.mainTexture).deviceName);
+		Assert.IsType<WebCamTexture>(sprite.canvas.material.mainTexture);
+		Assert.Equal(1, Veces("WebCamTexture.Play: Segunda"));
 		Assert.Contains("Canvas: (x:0.00, y:0.00, width:1920.00, height:1080.00)", debug.text);
 		Matrix4x4 m = sprite.canvas.material.GetMatrix("_Rotation");
 		Assert.Equal(2, m[1, 0], .0001f);

@@ -286,8 +286,8 @@ public class JuegoTests : Prueba {
 		HastaRosco(UrlLibre());
 		Pasos(.1f);
 		GameObject camara = Busca<ColocaRosco>().pantallaCam;
-		var textura = (WebCamTexture)camara.GetComponent<WebCamMat>().materialCam.mainTexture;
-		Assert.Equal("Frontal", textura.deviceName);
+		Assert.IsType<WebCamTexture>(camara.GetComponent<WebCamMat>().materialCam.mainTexture);
+		Assert.Equal(1, Veces("WebCamTexture.Play: Frontal"));
 		Assert.Equal(4 / 1.25f, camara.transform.localScale.y, .001f);
 
 		WebCamTexture.devices = new[] { new WebCamDevice { name = "Trasera" } };

@@ -28,7 +28,7 @@ namespace UnityEngine {
 
 		public static void PulsaTecla(KeyCode tecla) { teclas.Add(tecla); }
 
-		public static IEnumerable<GameObject> Activos() { return Activos(raices); }
+		internal static IEnumerable<GameObject> Activos() { return Activos(raices); }
 
 		static IEnumerable<GameObject> Activos(List<Transform> lista) {
 			foreach (Transform t in lista.ToList().Where(t => t.gameObject.activeSelf)) {

@@ -68,13 +68,13 @@ namespace UnityEngine {
 
 	public class WebCamTexture : Texture {
 		public static WebCamDevice[] devices { get; set; } = { new WebCamDevice { name = "Camara", isFrontFacing = true } };
-		public string deviceName;
 		public float requestedFPS;
+		readonly string dispositivo;
 		readonly int anchoPedido, altoPedido;
 
 		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight) : this(deviceName, requestedWidth, requestedHeight, 0) { }
 		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS) {
-			this.deviceName = deviceName;
+			dispositivo = deviceName;
 			anchoPedido = requestedWidth;
 			altoPedido = requestedHeight;
 			this.requestedFPS = requestedFPS;
@@ -83,7 +83,7 @@ namespace UnityEngine {
 		public void Play() {
 			width = anchoPedido;
 			height = altoPedido;
-			Debug.Log("WebCamTexture.Play: " + deviceName);
+			Debug.Log("WebCamTexture.Play: " + dispositivo);
 		}
 
 		public Color[] GetPixels() { throw new NotSupportedException(); }

@@ -43,9 +43,9 @@ namespace UnityEngine.Events {
 namespace UnityEngine.EventSystems {
 	public class EventSystem : MonoBehaviour {
 		public static EventSystem current;
-		public GameObject currentSelectedGameObject;
+		GameObject seleccionado;
 
 		void OnEnable() { current = this; }
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
+		public void SetSelectedGameObject(GameObject selected) { seleccionado = selected; }
 	}
 }
