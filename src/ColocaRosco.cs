@@ -91,9 +91,12 @@ public class ColocaRosco : MonoBehaviour {
 		else{
 			jsn = JSON.Parse(respuesta.text);
 			debug("WWW Letras Ok! Text: "+jsn[0]);
-			// Any status other than 1 is only logged, and no letters are placed.
+			// Any status other than 1 is logged and shown on an error panel, and no letters are placed.
 			if(jsn["status"].AsInt != 1){
 				debug("Ha habido un error en www: "+jsn["error"]);
+				GameObject newClon = Instantiate(panelError) as GameObject;
+				newClon.transform.SetParent(contenedor.root,false);
+				(newClon.GetComponent(typeof(PanelError)) as PanelError).label.text = "Ha habido un error en www: "+jsn["error"];
 			}
 			else{
 				numLetras = jsn["data"].Count;

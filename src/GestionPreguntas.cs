@@ -37,6 +37,7 @@ public class GestionPreguntas : MonoBehaviour {
 	Vector2 size0sp;
 
 	bool esperando;
+	bool respondida;
 
 	public CambiaCanvas GestionPantallas;
 	public GameObject panelError;
@@ -74,7 +75,7 @@ public class GestionPreguntas : MonoBehaviour {
 			if((tiempo / tiempoMax)>=1){
 				txTiempo.text = ((int)tiempoMax).ToString();
 				imReloj.fillAmount = 1;
-				falladas = falladas + (numPreguntas - numActual + 1);
+				falladas = falladas + (numPreguntas - numActual + (respondida ? 0 : 1));
 				objetoAudio.PlayOneShot (acTimeOut);
 				debug("Fin de tiempo! (pregunta actual: "+numActual+")");
 				Finalizar();
@@ -115,6 +116,9 @@ public class GestionPreguntas : MonoBehaviour {
 
 			if(jsn["status"].AsInt != 1){
 				debug("Ha habido un error en www: "+ jsn["error"]);
+				GameObject newClon = Instantiate (panelError) as GameObject;
+				newClon.transform.SetParent (panelPreguntas.transform.root, false);
+				newClon.GetComponent<PanelError> ().label.text = "Ha habido un error en www: "+ jsn["error"];
 				yield break;
 			}else{
 				IniciaPreguntas();
@@ -140,6 +144,7 @@ public class GestionPreguntas : MonoBehaviour {
 	}
 	IEnumerator CompruebaResultadoCo(int respuesta){
 		esperando=true;
+		respondida=true;
 		Transform trLetra = panelRosco.Find(jsn["data"][(numActual-1)]["Letra"]);
 		if(respuesta==correcta){
 			trLetra.GetComponent<Image>().sprite = spAcertado;
@@ -159,6 +164,8 @@ public class GestionPreguntas : MonoBehaviour {
 		yield return new WaitForSeconds(esperaResultados);
 
 		txRespuestas[respuesta-1].transform.parent.GetComponent<Image>().sprite = spRespuesta;
+		// Time ran out during the pause: Finalizar has already ended the game.
+		if(numActual==0) yield break;
 		trLetra.GetComponent<RectTransform>().sizeDelta = size0sp;
 		esperando=false;
 		StartCoroutine(SiguientePregunta());
@@ -175,6 +182,7 @@ public class GestionPreguntas : MonoBehaviour {
 			}
 			correcta = jsn["data"][numActual]["Correcta"].AsInt;
 			numActual++;
+			respondida=false;
 
 			esperando=true;
 			yield return StartCoroutine(aniPreguntas.LanzaAni(2));

@@ -76,7 +76,8 @@ public class KeyboardController : MonoBehaviour {
 			}
 			break;
 		case KeyClass.Return :
-			outputText.text+= args.KeyPressed.ToString();
+			if (outputText.text.Length < 3)
+				outputText.text+= args.KeyPressed.ToString();
 			break;
 		case KeyClass.Shift:				
 			break;

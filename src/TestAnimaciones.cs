@@ -33,7 +33,7 @@ public class TestAnimaciones : MonoBehaviour {
 		print ("Fin ani" + current);
 		ani.Stop();
 		current++;
-		if (current < ani.GetClipCount()) {
+		if (current < clips.Length) {
 			ani.CrossFade (clips[current].ToString()+current);
 		}
 	}

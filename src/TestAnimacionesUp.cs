@@ -32,7 +32,7 @@ public class TestAnimacionesUp : MonoBehaviour {
 		print ("Fin ani" + current);
 		ani.Stop();
 		current++;
-		if (current < ani.GetClipCount()) {
+		if (current < clips.Length) {
 			ani.CrossFade (clips[current].ToString()+current);
 		}
 	}

@@ -84,6 +84,12 @@ public class WebCamMat : MonoBehaviour {
 		
 	}
 	
+	void OnDestroy()
+	{
+		if (camTex != null)
+			camTex.Stop();
+	}
+
 	void GrabaCaptura()
 	{
 		Texture2D snap = new Texture2D(camTex.width, camTex.height);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 
 public class testWebCam : MonoBehaviour {
 	public Texture textura;
@@ -15,7 +16,7 @@ public class testWebCam : MonoBehaviour {
 		debugText.text = aux + texto;
 	}
 
-	void Awake()
+	IEnumerator Start()
 	{
 		//we'll use this component to hold our webcam image
 		tex = gameObject.AddComponent<GUITexture>();
@@ -34,6 +35,9 @@ public class testWebCam : MonoBehaviour {
 			camTex = new WebCamTexture(devices[0].name, 1280, 1024, 60	);
 			camTex.Play();
 
+			// Width is not meaningful until the camera delivers frames.
+			while(camTex.width < 100)
+				yield return null;
 
 			Debug.Log("resolution: "+camTex.width+"x"+camTex.height+", fps: "+ camTex.requestedFPS);
 			debug("resolution: "+camTex.width+"x"+camTex.height+", fps: "+ camTex.requestedFPS);
@@ -42,5 +46,11 @@ public class testWebCam : MonoBehaviour {
 			renderer.material.mainTexture = camTex;
 		}
 		
+	}
+
+	void OnDestroy()
+	{
+		if (camTex != null)
+			camTex.Stop();
 	}
 }

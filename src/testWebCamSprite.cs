@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 
 public class testWebCamSprite : MonoBehaviour {
 	public Image canvas;
@@ -14,7 +15,7 @@ public class testWebCamSprite : MonoBehaviour {
 		debugText.text = aux + texto;
 	}
 	
-	void Start()
+	IEnumerator Start()
 	{
 		
 		WebCamDevice[] devices = WebCamTexture.devices;
@@ -34,6 +35,9 @@ public class testWebCamSprite : MonoBehaviour {
 			camTex = new WebCamTexture(devices[deviceToUse].name, 1280, 1024, 50	);
 			camTex.Play();
 
+			// Width is not meaningful until the camera delivers frames.
+			while(camTex.width < 100)
+				yield return null;
 			
 			Debug.Log("resolution: "+camTex.width+"x"+camTex.height+", fps: "+ camTex.requestedFPS);
 			debug("resolution: "+camTex.width+"x"+camTex.height+", fps: "+ camTex.requestedFPS);
@@ -53,6 +57,11 @@ public class testWebCamSprite : MonoBehaviour {
 		rotation.eulerAngles =  rott;
 		Matrix4x4 trs = Matrix4x4.TRS(Vector3.zero, rotation, scall);
 		canvas.material.SetMatrix("_Rotation",trs);
+	}
+
+	void OnDestroy(){
+		if (camTex != null)
+			camTex.Stop();
 	}
 	
 }

@@ -64,6 +64,7 @@ public class ComponentesTests : Prueba {
 		g.AddComponent<Renderer>().material = new Material();
 		g.AddComponent<testWebCam>().debugText = debug;
 		g.SetActive(true);
+		Pasos(2 * Paso);
 		var textura = (WebCamTexture)g.GetComponent<Renderer>().material.mainTexture;
 		Assert.Equal(1, Veces("WebCamTexture.Play: Primera"));
 		Assert.Same(textura, g.GetComponent<GUITexture>().texture);
@@ -77,7 +78,7 @@ public class ComponentesTests : Prueba {
 		sprite.debugText = debug;
 		sprite.rott = new Vector3(0, 0, 90);
 		sprite.scall = new Vector3(2, 1, 1);
-		Pasos(Paso);
+		Pasos(2 * Paso);
 		Assert.IsType<WebCamTexture>(sprite.canvas.material.mainTexture);
 		Assert.Equal(1, Veces("WebCamTexture.Play: Segunda"));
 		Assert.Contains("Canvas: (x:0.00, y:0.00, width:1920.00, height:1080.00)", debug.text);

@@ -126,11 +126,16 @@ public class JuegoTests : Prueba {
 		Assert.Contains("Puntuacion: " + puntos, Pantalla);
 	}
 
-	[Fact]
-	public void AlAcabarseElTiempoLasQueQuedanCuentanComoFalladas() {
+	// A question answered in the pause before the time runs out is not counted again.
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void AlAcabarseElTiempoLasQueQuedanCuentanComoFalladas(bool fallaEnLaPausa) {
 		HastaPreguntas();
 		Juega("2");
-		Pasos(60);
+		Pasos(59);
+		if (fallaEnLaPausa) Juega("1");
+		Pasos(1);
 		Assert.Equal(1, Veces("AudioSource: tiempo"));
 		Assert.Contains("Total falladas: 4, Puntos: 1000", salida.ToString());
 		Assert.Equal(3, Pantallas.canvasActual);

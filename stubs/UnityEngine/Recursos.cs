@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (not Unity's code): time, log, input, screen, canvas, immediate GUI,
 // renderer and materials, textures, the webcam, sprites and audio. The stand-in webcam serves a device
-// list that the host may set and gives the size that was asked of it; AudioSource prints the clip it plays.
+// list that the host may set and, like a camera, gives a 16x16 placeholder until the frame after Play, then
+// the size that was asked of it; AudioSource prints the clip it plays.
 using System;
 using System.Collections.Generic;
 
@@ -47,7 +48,8 @@ namespace UnityEngine {
 	}
 
 	public class Texture : Object {
-		public int width, height;
+		public virtual int width { get; protected set; }
+		public virtual int height { get; protected set; }
 	}
 
 	public struct Color {
@@ -71,6 +73,10 @@ namespace UnityEngine {
 		public float requestedFPS;
 		readonly string dispositivo;
 		readonly int anchoPedido, altoPedido;
+		int fotogramaPlay = int.MaxValue;
+
+		public override int width { get { return Motor.fotograma > fotogramaPlay ? anchoPedido : 16; } }
+		public override int height { get { return Motor.fotograma > fotogramaPlay ? altoPedido : 16; } }
 
 		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight) : this(deviceName, requestedWidth, requestedHeight, 0) { }
 		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS) {
@@ -81,10 +87,11 @@ namespace UnityEngine {
 		}
 
 		public void Play() {
-			width = anchoPedido;
-			height = altoPedido;
+			fotogramaPlay = Motor.fotograma;
 			Debug.Log("WebCamTexture.Play: " + dispositivo);
 		}
+
+		public void Stop() { Debug.Log("WebCamTexture.Stop: " + dispositivo); }
 
 		public Color[] GetPixels() { throw new NotSupportedException(); }
 	}
