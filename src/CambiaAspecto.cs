@@ -4,13 +4,13 @@ public class CambiaAspecto : MonoBehaviour {
 	public float[] aspectos;
 	private int n;
 	public bool invertir = true;
-	int i;
+	int signo;
 	Vector3 size;
 
 	// Use this for initialization
 	void Start () {
 		size = transform.localScale;
-		i = invertir? -1 : 1;
+		signo = invertir? -1 : 1;
 		// Starts one below the last index so that the first Cambia wraps to index zero.
 		n = aspectos.Length-1;
 		Cambia();
@@ -21,7 +21,7 @@ public class CambiaAspecto : MonoBehaviour {
 		if(n==aspectos.Length){
 			n = 0;
 		}
-		transform.localScale = new Vector3(size.y*aspectos[n]*i,size.y,size.z);
+		transform.localScale = new Vector3(size.y*aspectos[n]*signo,size.y,size.z);
 		print("Aspecto: " +aspectos[n]);
 	}
 }

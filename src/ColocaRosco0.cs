@@ -73,22 +73,22 @@ public class ColocaRosco0 : MonoBehaviour
                 time0 = Time.time;
                 GameObject objeto = Instantiate(clon) as GameObject;
                 objeto.transform.SetParent(contenedor, false);
-                Coloca1Sprite sript = objeto.GetComponent<Coloca1Sprite>();
+                Coloca1Sprite clonScript = objeto.GetComponent<Coloca1Sprite>();
                 Vector2 posAIni = posicionIniA.GetComponent<RectTransform>().anchoredPosition;
                 Vector2 posBIni = posicionIniB.GetComponent<RectTransform>().anchoredPosition;
                 // Start points spread from A toward B at contador/length. With 3 letters that is
                 // 0, 1/3 and 2/3, so B itself is never used.
-                sript.posIni = Vector2.Lerp(posAIni, posBIni, (float)(contador) / (float)letras.Length);
-                sript.posFin = posiciones[0].GetComponent<RectTransform>().anchoredPosition;
+                clonScript.posIni = Vector2.Lerp(posAIni, posBIni, (float)(contador) / (float)letras.Length);
+                clonScript.posFin = posiciones[0].GetComponent<RectTransform>().anchoredPosition;
                 float contAngle = 2 * 3.14f;
                 // Angle steps are equal, starting at the top, with sin for x and cos for y. With 4
                 // letters and radius r > 0, tile 1 sits at (r,0) from the centre.
                 float x = Mathf.Sin((float)contador / (float)letras.Length * contAngle) * radioCirculo;
                 float y = Mathf.Cos((float)contador / (float)letras.Length * contAngle) * radioCirculo;
-                sript.posFin = new Vector2(x, y) + centroCirculo;
-                sript.timeDur = timeDur;
-                sript.texto.text = letras[contador];
-                sript.Inicia();
+                clonScript.posFin = new Vector2(x, y) + centroCirculo;
+                clonScript.timeDur = timeDur;
+                clonScript.texto.text = letras[contador];
+                clonScript.Inicia();
                 contador++;
             }
         }

@@ -56,21 +56,21 @@ public class ColocaSprites : MonoBehaviour {
 		        time0 = Time.time;
 		        GameObject objeto = Instantiate(clon) as GameObject;
 		        objeto.transform.SetParent(transform, false);
-		        Coloca1Sprite sript = objeto.GetComponent<Coloca1Sprite>();
+		        Coloca1Sprite clonScript = objeto.GetComponent<Coloca1Sprite>();
                 Vector2 posAIni = posicionIniA.GetComponent<RectTransform>().anchoredPosition;
                 Vector2 posBIni = posicionIniB.GetComponent<RectTransform>().anchoredPosition;
-                sript.posIni = Vector2.Lerp(posAIni, posBIni, (float)(contador) / (float)letras.Length);
-                sript.posFin = posiciones[0].GetComponent<RectTransform>().anchoredPosition;
+                clonScript.posIni = Vector2.Lerp(posAIni, posBIni, (float)(contador) / (float)letras.Length);
+                clonScript.posFin = posiciones[0].GetComponent<RectTransform>().anchoredPosition;
 
                 float contAngle = 2 * 3.14f;
                 float x = Mathf.Sin((float)contador / (float)letras.Length * contAngle) * radioCirculo;
                 float y = Mathf.Cos((float)contador / (float)letras.Length * contAngle) * radioCirculo;
                 // Multiplying by 0 drops centroCirculo, so tiles land on a circle around the
                 // parent's anchor origin.
-                sript.posFin = new Vector2(x, y) + centroCirculo * 0;
-                sript.timeDur = timeDur;
-                sript.texto.text = letras[contador];
-                sript.Inicia();
+                clonScript.posFin = new Vector2(x, y) + centroCirculo * 0;
+                clonScript.timeDur = timeDur;
+                clonScript.texto.text = letras[contador];
+                clonScript.Inicia();
                 contador++;
 		    }
 		}

@@ -14,8 +14,8 @@ public class PanelError : MonoBehaviour {
 	/// </summary>
 	public void IrInicio()
 	{
-		GameObject obj3d = (GameObject)GameObject.FindWithTag("GestionPantallas");
-		obj3d.GetComponent<CambiaCanvas>().PrimerCanvas();
+		GameObject mgr = (GameObject)GameObject.FindWithTag("GestionPantallas");
+		mgr.GetComponent<CambiaCanvas>().PrimerCanvas();
 		Destroy(gameObject);
 	}
 }
