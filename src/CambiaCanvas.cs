@@ -12,8 +12,7 @@ public class CambiaCanvas : MonoBehaviour {
 	public Text debugText;
 
 	void debug(string texto){
-		string s = debugText.text + "\n";
-		debugText.text=s+texto;
+		debugText.text += "\n" + texto;
 		print(texto);
 	}
 	// Use this for initialization

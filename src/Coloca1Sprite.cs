@@ -28,7 +28,7 @@ public class Coloca1Sprite : MonoBehaviour {
 		rt.anchoredPosition3D = Vector2.Lerp(posIni,posFin,proceso);
 		tamanoFin = rt.sizeDelta;
 		// Starts enlarged by IncrementoTamanoIni, and Update shrinks it back to the stored size.
-		rt.sizeDelta = tamanoFin*IncrementoTamanoIni;;
+		rt.sizeDelta = tamanoFin*IncrementoTamanoIni;
 
 	}
 

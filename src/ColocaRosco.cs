@@ -40,8 +40,7 @@ public class ColocaRosco : MonoBehaviour {
 	public Text debugText;
 
 	void debug(string texto){
-		string s = debugText.text + "\n";
-		debugText.text=s+texto;
+		debugText.text += "\n" + texto;
 		print(texto);
 	}
 
@@ -119,8 +118,8 @@ public class ColocaRosco : MonoBehaviour {
 			newClon.name = jsn["data"][contador]["Letra"];
 			// Letters run clockwise from the top, letter k of n at k/n of a turn; with 4 letters
 			// that is roughly 0, 90, 180 and 270 degrees.
-			float posx = Mathf.Sin((contador)/(float)numLetras*2.0f*3.14f)*radioCirculo;
-			float posy = Mathf.Cos((contador)/(float)numLetras*2.0f*3.14f)*radioCirculo;
+			float posx = Mathf.Sin(contador/(float)numLetras*2.0f*3.14f)*radioCirculo;
+			float posy = Mathf.Cos(contador/(float)numLetras*2.0f*3.14f)*radioCirculo;
 
 			Coloca1Sprite clonScript = newClon.GetComponent(typeof(Coloca1Sprite)) as Coloca1Sprite;
 			Vector2 posA;
@@ -133,7 +132,7 @@ public class ColocaRosco : MonoBehaviour {
 			posB = (posicionIniB.GetComponent<RectTransform>().anchorMax - Vector2.one*0.5f);
 			posB = Vector2.Scale(posB,canvasSize);
 			// Start points are spread along the line from A to B in letter order.
-			clonScript.posIni = Vector2.Lerp(posA,posB,(contador)/(float)jsn["data"].Count);
+			clonScript.posIni = Vector2.Lerp(posA,posB,contador/(float)jsn["data"].Count);
 
 			clonScript.posFin = new Vector2(posx,posy)+centroCirculo;
 			clonScript.timeDur = timeDur;

@@ -48,11 +48,10 @@ public class ColocaRosco0 : MonoBehaviour
         Vector2 canvasSize = canvas.pixelRect.size / canvas.scaleFactor;
         debug("Canvas: " + canvasSize.ToString() + ", " + canvas.pixelRect.ToString());
         RectTransform rectUp = posicionUp.GetComponent<RectTransform>();
-        Vector2 umbral = new Vector2(rectUp.anchorMax.x - 0.5f, rectUp.anchorMax.y - 0.5f) * canvasSize + rectUp.anchoredPosition;
         // Offset of posicionUp's anchorMax from the canvas centre. For example, anchorMax (0.5,1)
         // on a 1920x1080 canvas gives (0,540).
         Vector2 absPosUp = new Vector2(rectUp.anchorMax.x - 0.5f, rectUp.anchorMax.y - 0.5f) * canvasSize;
-        umbral = absPosUp + rectUp.anchoredPosition;
+        Vector2 umbral = absPosUp + rectUp.anchoredPosition;
         debug("Posiciones Absolutas: " + absPosUp.ToString() + ", " + umbral.ToString());
 
         // The radius is half of posicionUp's anchored y, and the centre lies halfway between
@@ -78,13 +77,13 @@ public class ColocaRosco0 : MonoBehaviour
                 Vector2 posBIni = posicionIniB.GetComponent<RectTransform>().anchoredPosition;
                 // Start points spread from A toward B at contador/length. With 3 letters that is
                 // 0, 1/3 and 2/3, so B itself is never used.
-                clonScript.posIni = Vector2.Lerp(posAIni, posBIni, (float)(contador) / (float)letras.Length);
+                clonScript.posIni = Vector2.Lerp(posAIni, posBIni, (float)contador / letras.Length);
                 clonScript.posFin = posiciones[0].GetComponent<RectTransform>().anchoredPosition;
                 float contAngle = 2 * 3.14f;
                 // Angle steps are equal, starting at the top, with sin for x and cos for y. With 4
                 // letters and radius r > 0, tile 1 sits at (r,0) from the centre.
-                float x = Mathf.Sin((float)contador / (float)letras.Length * contAngle) * radioCirculo;
-                float y = Mathf.Cos((float)contador / (float)letras.Length * contAngle) * radioCirculo;
+                float x = Mathf.Sin((float)contador / letras.Length * contAngle) * radioCirculo;
+                float y = Mathf.Cos((float)contador / letras.Length * contAngle) * radioCirculo;
                 clonScript.posFin = new Vector2(x, y) + centroCirculo;
                 clonScript.timeDur = timeDur;
                 clonScript.texto.text = letras[contador];

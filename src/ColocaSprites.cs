@@ -59,12 +59,12 @@ public class ColocaSprites : MonoBehaviour {
 		        Coloca1Sprite clonScript = objeto.GetComponent<Coloca1Sprite>();
                 Vector2 posAIni = posicionIniA.GetComponent<RectTransform>().anchoredPosition;
                 Vector2 posBIni = posicionIniB.GetComponent<RectTransform>().anchoredPosition;
-                clonScript.posIni = Vector2.Lerp(posAIni, posBIni, (float)(contador) / (float)letras.Length);
+                clonScript.posIni = Vector2.Lerp(posAIni, posBIni, (float)contador / letras.Length);
                 clonScript.posFin = posiciones[0].GetComponent<RectTransform>().anchoredPosition;
 
                 float contAngle = 2 * 3.14f;
-                float x = Mathf.Sin((float)contador / (float)letras.Length * contAngle) * radioCirculo;
-                float y = Mathf.Cos((float)contador / (float)letras.Length * contAngle) * radioCirculo;
+                float x = Mathf.Sin((float)contador / letras.Length * contAngle) * radioCirculo;
+                float y = Mathf.Cos((float)contador / letras.Length * contAngle) * radioCirculo;
                 // Multiplying by 0 drops centroCirculo, so tiles land on a circle around the
                 // parent's anchor origin.
                 clonScript.posFin = new Vector2(x, y) + centroCirculo * 0;

@@ -14,7 +14,7 @@ public class PanelError : MonoBehaviour {
 	/// </summary>
 	public void IrInicio()
 	{
-		GameObject mgr = (GameObject)GameObject.FindWithTag("GestionPantallas");
+		GameObject mgr = GameObject.FindWithTag("GestionPantallas");
 		mgr.GetComponent<CambiaCanvas>().PrimerCanvas();
 		Destroy(gameObject);
 	}

@@ -12,8 +12,7 @@ public class testWebCam : MonoBehaviour {
 	/// Appends texto on a new line below the existing debug text; debugText must be assigned.
 	/// </summary>
 	void debug(string texto){
-		string aux = debugText.text +"\n";
-		debugText.text = aux + texto;
+		debugText.text += "\n" + texto;
 	}
 
 	IEnumerator Start()

@@ -11,8 +11,7 @@ public class testWebCamSprite : MonoBehaviour {
 	public Vector3 scall;
 
 	void debug(string texto){
-		string aux = debugText.text +"\n";
-		debugText.text = aux + texto;
+		debugText.text += "\n" + texto;
 	}
 	
 	IEnumerator Start()
